@@ -24,8 +24,7 @@ public static class scenes {
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 		release();
-		Application.LoadLevel(0);
-		Engine.Step();
+		Engine.Load(0);
 	}
 
 	// The mission table, read from its data file as Unity reads a serialized field.

@@ -250,6 +250,12 @@ namespace UnityEngine {
 			Input.next();
 		}
 
+		// Loads a level at once, as a game starts with its first level.
+		public static void Load (int level) {
+			Application.LoadLevel(level);
+			Application.load();
+		}
+
 		// Takes a built object out of the scene: Find does not see it and only copies of it run.
 		public static GameObject Prefab (GameObject go) {
 			foreach (GameObject g in go.tree()) GameObject.scene.Remove(g);
