@@ -106,6 +106,7 @@ public class drivingTests {
 		Assert.Same(motor.cameraTargetCrash, GameObject.Find("camera").GetComponent<cameraController>().target);
 		int over = until(() => !motor.crash);
 		Assert.InRange(over, 145, 152);
+		Assert.True((GameObject.Find("camera").transform.position - motor.cameraTargetCrash.position).magnitude < 0.01f);
 		frames(1);
 		Assert.Same(motor.cameraTargetNormal, GameObject.Find("camera").GetComponent<cameraController>().target);
 	}

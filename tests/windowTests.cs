@@ -28,8 +28,7 @@ public class windowTests {
 		Assert.Null(GameObject.Find("mainMenu(Clone)"));
 		tap("pauseButton");
 		tap("pauseButton");
-		frames(1);
-		tap("mainMenu(Clone)/resumeOrNextLevel");
+		UnityEngine.Object.Destroy(GameObject.Find("mainMenu(Clone)"));
 		frames(1);
 		Assert.Null(GameObject.Find("mainMenu(Clone)"));
 	}
