@@ -189,18 +189,18 @@ namespace UnityEngine {
 
 	public class Transform : Component, IEnumerable {
 		internal List<Transform> children = new List<Transform>();
-		Transform up_;
+		Transform parentTransform;
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
 
 		// Setting the parent keeps the world position and rotation.
 		public Transform parent {
-			get { return up_; }
+			get { return parentTransform; }
 			set {
 				Vector3 p = position;
 				Quaternion r = rotation;
-				if (up_) up_.children.Remove(this);
-				up_ = value;
+				if (parentTransform) parentTransform.children.Remove(this);
+				parentTransform = value;
 				if (value) value.children.Add(this);
 				position = p;
 				rotation = r;
@@ -226,7 +226,7 @@ namespace UnityEngine {
 	// The host's side of the engine: frames and prefabs.
 	public static class Engine {
 		internal static List<GameObject> doomed = new List<GameObject>();
-		public static int frame;
+		internal static int frame;
 
 		// One frame: Awake and Start for new scripts, FixedUpdate (not while time is frozen),
 		// Update, coroutines, LateUpdate, then the Destroys and a pending level load.

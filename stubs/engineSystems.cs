@@ -92,7 +92,7 @@ namespace UnityEngine {
 	// A real HTTP GET through the machine's proxy setting (HttpClient.DefaultProxy). It finishes
 	// before the constructor returns, so a coroutine that yields it goes on in the next frame.
 	public class WWW {
-		public string text = "", error;
+		public string text = "";
 		byte[] bytes = new byte[0];
 
 		public WWW (string url) {
@@ -100,7 +100,7 @@ namespace UnityEngine {
 				using (var client = new HttpClient()) bytes = client.GetByteArrayAsync(url).Result;
 				text = Encoding.UTF8.GetString(bytes);
 			} catch (Exception e) {
-				error = e.GetBaseException().Message;
+				Console.WriteLine("WWW " + url + ": " + e.GetBaseException().Message);
 			}
 		}
 

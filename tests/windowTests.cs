@@ -58,25 +58,10 @@ public class windowTests {
 		if (!reloaded) paused(false);
 	}
 
-	[Fact]
-	public void winningOpensTheNextLevel () {
-		start(2);
-		takeOff();
-		tap("jumpGUIs/flip");
-		frames(70);
-		land();
-		until(() => GameObject.Find("winMenu(Clone)"));
-		frames(1);
-		paused(true);
-		Assert.Equal(1, PlayerPrefs.GetInt("currentLevel"));
-		tap("winMenu(Clone)/resumeOrNextLevel");
-		Assert.Equal(3, Application.loadedLevel);
-		Assert.Equal(1, Time.timeScale);
-	}
-
 	[Theory]
 	[InlineData(RuntimePlatform.Android, 15, "resumeOrNextLevel", 1)]
 	[InlineData(RuntimePlatform.LinuxPlayer, 15, "resumeOrNextLevel", 1)]
+	[InlineData(RuntimePlatform.Android, 7, "resumeOrNextLevel", 8)]
 	[InlineData(RuntimePlatform.LinuxPlayer, 7, "resumeOrNextLevel", 8)]
 	[InlineData(RuntimePlatform.Android, 7, "mainMenuButton", 0)]
 	[InlineData(RuntimePlatform.LinuxPlayer, 7, "mainMenuButton", 0)]
