@@ -12,9 +12,9 @@ static class play {
 	public static mission game { get { return GameObject.Find("mission").GetComponent<mission>(); } }
 	public static Animator rider { get { return GameObject.Find("Rider").GetComponent<Animator>(); } }
 
-	public static void start (int level, RuntimePlatform platform = RuntimePlatform.Android) {
-		Screen.width = 1024;
-		Screen.height = 768;
+	public static void start (int level, RuntimePlatform platform = RuntimePlatform.Android, int width = 1024, int height = 768) {
+		Screen.width = width;
+		Screen.height = height;
 		scenes.boot(platform);
 		if (level == 0) return;
 		Application.LoadLevel(level);
