@@ -34,16 +34,18 @@ public class windowTests {
 	}
 
 	[Theory]
-	[InlineData(RuntimePlatform.Android, "resumeOrNextLevel", false, 5, false)]
-	[InlineData(RuntimePlatform.LinuxPlayer, "resumeOrNextLevel", false, 5, false)]
-	[InlineData(RuntimePlatform.Android, "resumeOrNextLevel", true, 6, true)]
-	[InlineData(RuntimePlatform.LinuxPlayer, "resumeOrNextLevel", true, 6, true)]
-	[InlineData(RuntimePlatform.Android, "mainMenuButton", false, 0, true)]
-	[InlineData(RuntimePlatform.LinuxPlayer, "mainMenuButton", false, 0, true)]
-	[InlineData(RuntimePlatform.Android, "restart", false, 5, true)]
-	[InlineData(RuntimePlatform.LinuxPlayer, "restart", false, 5, true)]
-	public void theInGameMenuPausesAndEachButtonDoesAsNamed (RuntimePlatform platform, string button, bool nextLevel, int level, bool reloaded) {
-		start(5, platform);
+	[InlineData(RuntimePlatform.Android, 5, "resumeOrNextLevel", false, 5, false)]
+	[InlineData(RuntimePlatform.LinuxPlayer, 5, "resumeOrNextLevel", false, 5, false)]
+	[InlineData(RuntimePlatform.Android, 5, "resumeOrNextLevel", true, 6, true)]
+	[InlineData(RuntimePlatform.LinuxPlayer, 5, "resumeOrNextLevel", true, 6, true)]
+	[InlineData(RuntimePlatform.Android, 15, "resumeOrNextLevel", true, 1, true)]
+	[InlineData(RuntimePlatform.LinuxPlayer, 15, "resumeOrNextLevel", true, 1, true)]
+	[InlineData(RuntimePlatform.Android, 5, "mainMenuButton", false, 0, true)]
+	[InlineData(RuntimePlatform.LinuxPlayer, 5, "mainMenuButton", false, 0, true)]
+	[InlineData(RuntimePlatform.Android, 5, "restart", false, 5, true)]
+	[InlineData(RuntimePlatform.LinuxPlayer, 5, "restart", false, 5, true)]
+	public void theInGameMenuPausesAndEachButtonDoesAsNamed (RuntimePlatform platform, int from, string button, bool nextLevel, int level, bool reloaded) {
+		start(from, platform);
 		if (nextLevel)
 			foreach (Transform part in GameObject.Find("pauseButton").GetComponent<pauseButton>().prefabMenuNormal.transform)
 				if (part.name == "resumeOrNextLevel") part.guiTexture.texture = new Texture2D(1, 1);

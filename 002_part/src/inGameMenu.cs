@@ -115,7 +115,10 @@ public class inGameMenu : MonoBehaviour {
 				windowInGame.transform.active = true;
 				scooter.rigidbody.isKinematic = false;
 				Destroy(gameObject);
-				Application.LoadLevel(Application.loadedLevel + 1);
+				if (Application.loadedLevel != 15)
+					Application.LoadLevel(Application.loadedLevel + 1);
+				else
+					Application.LoadLevel(1);
 				Time.timeScale = 1;
 			}
 			
