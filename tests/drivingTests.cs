@@ -219,6 +219,18 @@ public class drivingTests {
 		press("leftJoy");
 		frames(100);
 		Assert.Equal(-0.5f, body.GetComponent<BipedIK>().solvers.spine.IKPosition.x, 2);
+
+		// A desktop scene without the on-screen joysticks leans on the arrow keys.
+		start(1, RuntimePlatform.LinuxPlayer);
+		UnityEngine.Object.Destroy(GameObject.Find("rightJoy"));
+		UnityEngine.Object.Destroy(GameObject.Find("leftJoy"));
+		Input.horizontal = 1;
+		frames(100);
+		Assert.Equal(0.5f, GameObject.Find("Rider").GetComponent<BipedIK>().solvers.spine.IKPosition.x, 2);
+		Input.horizontal = -1;
+		frames(100);
+		Input.horizontal = 0;
+		Assert.Equal(-0.5f, GameObject.Find("Rider").GetComponent<BipedIK>().solvers.spine.IKPosition.x, 2);
 	}
 
 	[Fact]

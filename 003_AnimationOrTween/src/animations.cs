@@ -381,12 +381,12 @@ public class animations : MonoBehaviour
 
 		if ((GameObject.Find("rightJoy")&&GameObject.Find("leftJoy")) || (UnityEngine.Application.platform != RuntimePlatform.Android && UnityEngine.Application.platform != RuntimePlatform.IPhonePlayer))
 		{
-	        if (GameObject.Find("rightJoy").GetComponent<Joystick>().tapCount > 0 || Input.GetAxis("Horizontal") > 0.3)
+	        if ((GameObject.Find("rightJoy") && GameObject.Find("rightJoy").GetComponent<Joystick>().tapCount > 0) || Input.GetAxis("Horizontal") > 0.3)
 	        {
 				bipedIK.solvers.spine.IKPosition.x = Mathf.Lerp(bipedIK.solvers.spine.IKPosition.x, spineRightTarget.position.x, 6f * Time.deltaTime);
 				bipedIK.solvers.spine.IKPosition.z = Mathf.Lerp(bipedIK.solvers.spine.IKPosition.z, spineRightTarget.position.z, 6f * Time.deltaTime);
 	        }
-			else if (GameObject.Find("leftJoy").GetComponent<Joystick>().tapCount > 0 || Input.GetAxis("Horizontal") < -0.3)
+			else if ((GameObject.Find("leftJoy") && GameObject.Find("leftJoy").GetComponent<Joystick>().tapCount > 0) || Input.GetAxis("Horizontal") < -0.3)
 	        {
 	            bipedIK.solvers.spine.IKPosition.x = Mathf.Lerp(bipedIK.solvers.spine.IKPosition.x, spineLeftTarget.position.x, 6f * Time.deltaTime);
 	            bipedIK.solvers.spine.IKPosition.z = Mathf.Lerp(bipedIK.solvers.spine.IKPosition.z, spineLeftTarget.position.z, 6f * Time.deltaTime);

@@ -44,6 +44,8 @@ public class houseadnew : MonoBehaviour
 		// The response is split on "-vg-". Field 1 is the click URL and field 2 the image URL, so
 		// at least three fields are required.
 		string[] arr = www.text.Split(new string[] { "-vg-" }, System.StringSplitOptions.None);
+		if (arr.Length < 3)
+			yield break;
 		bannerurl = arr[1].ToString();
 		
 		www = new WWW(arr[2].ToString());
@@ -75,7 +77,7 @@ public class houseadnew : MonoBehaviour
 		yield return www;
 		
 		if( isWebLink(www.text) )
-			Application.OpenURL(www.text);
+			Application.OpenURL(www.text.Trim());
 	}
 	
 	/// <summary>
