@@ -224,13 +224,14 @@ public class drivingTests {
 		start(1, RuntimePlatform.LinuxPlayer);
 		UnityEngine.Object.Destroy(GameObject.Find("rightJoy"));
 		UnityEngine.Object.Destroy(GameObject.Find("leftJoy"));
+		body = GameObject.Find("Rider");
 		Input.horizontal = 1;
 		frames(100);
-		Assert.Equal(0.5f, GameObject.Find("Rider").GetComponent<BipedIK>().solvers.spine.IKPosition.x, 2);
+		Assert.Equal(0.5f, body.GetComponent<BipedIK>().solvers.spine.IKPosition.x, 2);
 		Input.horizontal = -1;
 		frames(100);
 		Input.horizontal = 0;
-		Assert.Equal(-0.5f, GameObject.Find("Rider").GetComponent<BipedIK>().solvers.spine.IKPosition.x, 2);
+		Assert.Equal(-0.5f, body.GetComponent<BipedIK>().solvers.spine.IKPosition.x, 2);
 	}
 
 	[Fact]
