@@ -14,7 +14,6 @@ public class Antiroll_Bar : MonoBehaviour {
     /// </summary>
     public virtual void FixedUpdate() {
         WheelHit hit;
-        hit = default(WheelHit);
         // Travel runs from 0 (fully compressed) to 1 (fully extended). A wheel off the ground
         // counts as fully extended.
         float travelL = 1f;

@@ -47,8 +47,6 @@ public class carMotor : MonoBehaviour
 		
 		Vector3 centerOfMass = rigidbody.centerOfMass;
 		centerOfMass.y = -0.8f;
-		rigidbody.centerOfMass = centerOfMass;
-		centerOfMass = rigidbody.centerOfMass;
 		centerOfMass.z = 0.2f;
 		rigidbody.centerOfMass = centerOfMass;
 		
@@ -178,7 +176,6 @@ public class carMotor : MonoBehaviour
  	// Update is called once per frame
  	public void Update () 
 	{
-		var respawn = true;
 		if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer){
 			for(var i=0; i<Input.touchCount; i++){
 				if(Input.GetTouch(i).phase == TouchPhase.Began){
@@ -221,7 +218,7 @@ public class carMotor : MonoBehaviour
 			rigidbody.angularDrag = 0.1f;
 			rigidbody.constraints = RigidbodyConstraints.None;
 			if(!anim.GetBool("crash")){
-				if(anim.GetBool("superman") == respawn || anim.GetBool("airwalk") == respawn || anim.GetBool("handlebarsit") == respawn || anim.GetBool("flip") == respawn){
+				if(anim.GetBool("superman") || anim.GetBool("airwalk") || anim.GetBool("handlebarsit") || anim.GetBool("flip")){
 					anim.SetBool("crash", true);
 					crash = true;
 					timerCrash = Time.time;

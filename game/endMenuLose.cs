@@ -30,13 +30,13 @@ public class endMenuLose : MonoBehaviour {
         // Progress advances only when the button doesn't show resumeTexture and the saved level
         // isn't past this one. E.g. saved 3 on scene 3 becomes 4, while replaying scene 2 with
         // saved 4 changes nothing.
-        if (((GUITexture) resumeOrNextLevel.GetComponent(typeof(GUITexture))).texture != resumeTexture && PlayerPrefs.GetInt("currentLevel") <= Application.loadedLevel) PlayerPrefs.SetInt("currentLevel", PlayerPrefs.GetInt("currentLevel") + 1);
+        if (resumeOrNextLevel.GetComponent<GUITexture>().texture != resumeTexture && PlayerPrefs.GetInt("currentLevel") <= Application.loadedLevel) PlayerPrefs.SetInt("currentLevel", PlayerPrefs.GetInt("currentLevel") + 1);
     }
     public virtual void Update() {
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
             // Only the first touch counts, and only on the frame it begins.
             if (Input.touchCount > 0) if (Input.GetTouch(0).phase == TouchPhase.Began) {
-                if (((GUITexture) mainMenu.GetComponent(typeof(GUITexture))).HitTest(Input.GetTouch(0).position)) {
+                if (mainMenu.GetComponent<GUITexture>().HitTest(Input.GetTouch(0).position)) {
                     arrowLeftRight.transform.active = true;
                     arrowUpDown.transform.active = true;
                     scooter.rigidbody.isKinematic = false;
@@ -50,7 +50,7 @@ public class endMenuLose : MonoBehaviour {
                 }
                 // This is a separate check, not else-if, so both buttons are tested on the same
                 // tap.
-                if (((GUITexture) restart.GetComponent(typeof(GUITexture))).HitTest(Input.GetTouch(0).position)) {
+                if (restart.GetComponent<GUITexture>().HitTest(Input.GetTouch(0).position)) {
                     arrowLeftRight.transform.active = true;
                     arrowUpDown.transform.active = true;
                     windowInGame.transform.active = true;
@@ -61,7 +61,7 @@ public class endMenuLose : MonoBehaviour {
                 }
             }
         } else if (Input.GetMouseButtonDown(0)) {
-            if (((GUITexture) mainMenu.GetComponent(typeof(GUITexture))).HitTest(Input.mousePosition)) {
+            if (mainMenu.GetComponent<GUITexture>().HitTest(Input.mousePosition)) {
                 arrowLeftRight.transform.active = true;
                 arrowUpDown.transform.active = true;
                 windowInGame.transform.active = true;
@@ -70,7 +70,7 @@ public class endMenuLose : MonoBehaviour {
                 Application.LoadLevel("menu");
                 Time.timeScale = 1;
             }
-            if (((GUITexture) restart.GetComponent(typeof(GUITexture))).HitTest(Input.mousePosition)) {
+            if (restart.GetComponent<GUITexture>().HitTest(Input.mousePosition)) {
                 arrowLeftRight.transform.active = true;
                 arrowUpDown.transform.active = true;
                 windowInGame.transform.active = true;

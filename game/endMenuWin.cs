@@ -27,14 +27,14 @@ public class endMenuWin : MonoBehaviour {
         Time.timeScale = 0;
         // Progress is skipped when the button shows resumeTexture. Otherwise the saved level goes
         // up by one only if it isn't already past this scene.
-        if (((GUITexture) resumeOrNextLevel.GetComponent(typeof(GUITexture))).texture != resumeTexture && PlayerPrefs.GetInt("currentLevel") <= Application.loadedLevel) PlayerPrefs.SetInt("currentLevel", PlayerPrefs.GetInt("currentLevel") + 1);
+        if (resumeOrNextLevel.GetComponent<GUITexture>().texture != resumeTexture && PlayerPrefs.GetInt("currentLevel") <= Application.loadedLevel) PlayerPrefs.SetInt("currentLevel", PlayerPrefs.GetInt("currentLevel") + 1);
     }
     public virtual void Update() {
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
             // Touch platforms read only the first touch as it begins. Other platforms use the left
             // mouse button.
             if (Input.touchCount > 0) if (Input.GetTouch(0).phase == TouchPhase.Began) {
-                if (((GUITexture) mainMenu.GetComponent(typeof(GUITexture))).HitTest(Input.GetTouch(0).position)) {
+                if (mainMenu.GetComponent<GUITexture>().HitTest(Input.GetTouch(0).position)) {
                     arrowLeftRight.transform.active = true;
                     arrowUpDown.transform.active = true;
                     scooter.rigidbody.isKinematic = false;
@@ -45,7 +45,7 @@ public class endMenuWin : MonoBehaviour {
                 }
                 // The else belongs to the texture check, so it runs only when this button is hit
                 // and doesn't show resumeTexture.
-                if (((GUITexture) resumeOrNextLevel.GetComponent(typeof(GUITexture))).HitTest(Input.GetTouch(0).position)) if (((GUITexture) resumeOrNextLevel.GetComponent(typeof(GUITexture))).texture == resumeTexture) {
+                if (resumeOrNextLevel.GetComponent<GUITexture>().HitTest(Input.GetTouch(0).position)) if (resumeOrNextLevel.GetComponent<GUITexture>().texture == resumeTexture) {
                     // Resume path: restores the controls and time scale and closes this menu
                     // without loading any scene.
                     arrowLeftRight.transform.active = true;
@@ -66,7 +66,7 @@ public class endMenuWin : MonoBehaviour {
                 }
             }
         } else if (Input.GetMouseButtonDown(0)) {
-            if (((GUITexture) mainMenu.GetComponent(typeof(GUITexture))).HitTest(Input.mousePosition)) {
+            if (mainMenu.GetComponent<GUITexture>().HitTest(Input.mousePosition)) {
                 arrowLeftRight.transform.active = true;
                 arrowUpDown.transform.active = true;
                 windowInGame.transform.active = true;
@@ -75,7 +75,7 @@ public class endMenuWin : MonoBehaviour {
                 Application.LoadLevel("menu");
                 Time.timeScale = 1;
             }
-            if (((GUITexture) resumeOrNextLevel.GetComponent(typeof(GUITexture))).HitTest(Input.mousePosition)) if (((GUITexture) resumeOrNextLevel.GetComponent(typeof(GUITexture))).texture == resumeTexture) {
+            if (resumeOrNextLevel.GetComponent<GUITexture>().HitTest(Input.mousePosition)) if (resumeOrNextLevel.GetComponent<GUITexture>().texture == resumeTexture) {
                 arrowLeftRight.transform.active = true;
                 arrowUpDown.transform.active = true;
                 windowInGame.transform.active = true;

@@ -578,7 +578,7 @@ public class mission : MonoBehaviour {
 	IEnumerator winFunc()
 	{
 		yield return new WaitForSeconds(1.7f) ;
-		GameObject winWind = Instantiate(winPref , Vector3.zero , Quaternion.identity) as GameObject ;
+		Instantiate(winPref , Vector3.zero , Quaternion.identity) ;
 		
 		this.enabled = false ;
 
@@ -591,7 +591,7 @@ public class mission : MonoBehaviour {
 	IEnumerator loseFunc()
 	{
 		yield return new WaitForSeconds(2.0f) ;
-		GameObject loseWind = Instantiate(losePref , Vector3.zero , Quaternion.identity) as GameObject ;
+		Instantiate(losePref , Vector3.zero , Quaternion.identity) ;
 		this.enabled = false ;
 
         Analytics.gua.sendEventHit("Mission " + currentMission, "Lose", null, -1);

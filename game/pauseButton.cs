@@ -13,12 +13,12 @@ public class pauseButton : MonoBehaviour
 			if(Input.touchCount>0){
 				if(Input.GetTouch(0).phase == TouchPhase.Began && !GameObject.Find("mainMenu(Clone)")){
 					if(this.gameObject.GetComponent<GUITexture>().HitTest(Input.GetTouch(0).position)){
-						GameObject menu = Instantiate(prefabMenuNormal, Vector3.zero, Quaternion.identity) as GameObject;
+						Instantiate(prefabMenuNormal, Vector3.zero, Quaternion.identity);
 					}
 		        }
 			} 
 		}else if(Input.GetMouseButtonDown(0) && this.gameObject.GetComponent<GUITexture>().HitTest(Input.mousePosition) && !GameObject.Find("mainMenu(Clone)")){
-			 GameObject menu2 = Instantiate(prefabMenuNormal, Vector3.zero, Quaternion.identity) as GameObject;
+			 Instantiate(prefabMenuNormal, Vector3.zero, Quaternion.identity);
 		}
 	}
 }

@@ -56,7 +56,6 @@ namespace UnityEngine {
 		public GUIText guiText { get { return gameObject.guiText; } }
 		public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
 
-		public Component GetComponent (Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T>(); }
 
 		internal Component copyTo (GameObject owner) {
